@@ -44,7 +44,6 @@ namespace Brims
         [WebMethod]
         public string Login(string user, string pswd)
         {
-            AuthorityObj author = new AuthorityObj();
             DBAuthority autho = new DBAuthority();
             string re = autho.Login(user, pswd);  //获取系统登陆内容
             // The message in Constant.msg, when set, is returned instead of the login result. It

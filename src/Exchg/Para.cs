@@ -7,11 +7,4 @@ namespace Exchg.Para
     {
         public static string msg;
     }
-
-    /// <summary>
-    /// 登入权限对象
-    /// </summary>
-    public class AuthorityObj
-    {
-    }
 }
