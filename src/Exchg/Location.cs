@@ -8,16 +8,16 @@ namespace Exchg.Location
     /// </summary>
     public class DBLocation : DBBase
     {
-        internal const string Keep = "insert into location(pin,data) values(@p0,@p1)";
+        internal const string Insert = "insert into location(pin,data) values(@p0,@p1)";
 
         public string LocationData(string str1, int num, string str2)
         {
-            return Run(str1, num, () => Exec(Keep, str1, str2));
+            return Run(str1, num, () => Exec(Insert, str1, str2));
         }
 
         public string BatchLocationData(string str1, int num, string str2)
         {
-            return Run(str1, num, () => str2.Split(';').Sum(r => Exec(Keep, str1, r)));
+            return Run(str1, num, () => str2.Split(';').Sum(r => Exec(Insert, str1, r)));
         }
     }
 
@@ -33,7 +33,7 @@ namespace Exchg.Location
 
         public string LocationDataA(string str1, int num, string str2)
         {
-            return Run(str1, num, () => Update(str1, str2) + Exec(DBLocation.Keep, str1, str2));
+            return Run(str1, num, () => Update(str1, str2) + Exec(DBLocation.Insert, str1, str2));
         }
 
         private int Update(string pin, string gps)
@@ -53,7 +53,7 @@ namespace Exchg.Location
             {
                 string[] records = str2.Split(';');
                 Exec("update asset set gps=@p0 where pin=@p1", records.Last(), str1);
-                return records.Sum(r => Exec(DBLocation.Keep, str1, r));
+                return records.Sum(r => Exec(DBLocation.Insert, str1, r));
             });
         }
     }
